@@ -31,8 +31,7 @@ public class Combometer : MonoBehaviour {
 		// takes about 3 s. It can overshoot by up to one frame's step.
 		if (CurrentValue < WantedValue) {
 			CurrentValue += (Time.deltaTime/3);
-		}
-		if (CurrentValue > WantedValue) {
+		} else if (CurrentValue > WantedValue) {
 			CurrentValue -= (Time.deltaTime/3);
 		}
 		UISlider.value = CurrentValue;

@@ -274,6 +274,7 @@ public virtual void completionHandler(string error, object result) {
       PlayerPrefs.SetString("FacebookID", dict["id"].ToString());
       PlayerPrefs.SetString("FacebookName", dict["name"].ToString());
       PlayerPrefs.Save();
+      StartCoroutine_Auto(SaveFacebookUser());
       Analytics.gua.sendEventHit("Facebook Login", dict["name"].ToString(), string.Empty, 0);
     }
   }
@@ -2585,7 +2586,7 @@ public virtual void KillGamePlayGameOptions() {
 
 public virtual IEnumerator ButtonDelayedEnabler(UIButton Button, float delay, bool value) {
   Button.isEnabled = !value;
-  yield return new WaitForSeconds(1);
+  yield return new WaitForSeconds(delay);
   Button.isEnabled = value;
 }
 

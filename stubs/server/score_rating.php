@@ -1,0 +1,1 @@
+Better than 62% of players
