@@ -374,7 +374,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random random = new System.Random();
+		static string seed = Environment.GetEnvironmentVariable("UNITY_RANDOM_SEED");
+		static System.Random random = seed == null ? new System.Random() : new System.Random(int.Parse(seed));
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
 	}
