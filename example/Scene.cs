@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -13,24 +14,8 @@ public static class Scene
 		Engine.NewScene();
 		GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
 		gm.GM = gm;
-		gm.GamePlayGO = Panel("GamePlayGO");
-		gm.GameOverGO = Panel("GameOverGO");
-		gm.TitleGO = Panel("TitleGO");
-		gm.DifficultyGO = Panel("DifficultyGO");
-		gm.MainMenuGO = Panel("MainMenuGO");
-		gm.CountDownGO = Panel("CountDownGO");
-		gm.EnterNameGO = Panel("EnterNameGO");
-		gm.TopListGO = Panel("TopListGO");
-		gm.GuestorFaceGO = Panel("GuestorFaceGO");
-		gm.ProfileGO = Panel("ProfileGO");
-		gm.OptionsGO = Panel("OptionsGO");
-		gm.GameOptionsGO = Panel("GameOptionsGO");
-		gm.DualGO = Panel("DualGO");
-		gm.DualGameOverGO = Panel("DualGameOverGO");
-		gm.TutorialGO = Panel("TutorialGO");
-		gm.Tutorial2GO = Panel("Tutorial2GO");
-		gm.Tutorial3GO = Panel("Tutorial3GO");
-		gm.DuelBuyGO = Panel("DuelBuyGO");
+		foreach (FieldInfo screen in typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(GameObject[])))
+			screen.SetValue(gm, Panel(screen.Name));
 		// The tutorial's later pages are saved hidden in the scene; Start hides the other screens.
 		gm.Tutorial2GO[0].SetActive(false);
 		gm.Tutorial3GO[0].SetActive(false);
@@ -53,15 +38,8 @@ public static class Scene
 		gm.MusicFXPB = Add<UISlider>("MusicFXPB", gm.OptionsGO[0].transform);
 		gm.SoundFXPB2 = Add<UISlider>("SoundFXPB2", gm.GameOptionsGO[0].transform);
 		gm.MusicFXPB2 = Add<UISlider>("MusicFXPB2", gm.GameOptionsGO[0].transform);
-		gm.Sound_Correct = Add<AudioSource>("Sound_Correct", null);
-		gm.Sound_Wrong = Add<AudioSource>("Sound_Wrong", null);
-		gm.Sound_Background = Add<AudioSource>("Sound_Background", null);
-		gm.Sound_ReadySetGo = Add<AudioSource>("Sound_ReadySetGo", null);
-		gm.Sound_PersonalBest = Add<AudioSource>("Sound_PersonalBest", null);
-		gm.Sound_GameOver = Add<AudioSource>("Sound_GameOver", null);
-		gm.Sound_BombExplode = Add<AudioSource>("Sound_BombExplode", null);
-		gm.Sound_GameOver_Duel = Add<AudioSource>("Sound_GameOver_Duel", null);
-		gm.Sound_Million_Points = Add<AudioSource>("Sound_Million_Points", null);
+		foreach (FieldInfo sound in typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(AudioSource)))
+			sound.SetValue(gm, Add<AudioSource>(sound.Name, null));
 		gm.ScoreRatingLabel = Label("ScoreRatingLabel", gm.GameOverGO[0].transform, "");
 		gm.TopListModeLabel = Label("TopListModeLabel", gm.TopListGO[0].transform, "");
 		gm.TopListModeLabel2 = Label("TopListModeLabel2", gm.TopListGO[0].transform, "");
@@ -71,16 +49,8 @@ public static class Scene
 		Label("EnterNameLabel", gm.EnterNameGO[0].transform, "You can type here");
 		Add<UITexture>("ProfilePicture", gm.ProfileGO[0].transform);
 
-		gm.CorrectObject = Helper("CorrectObject", "RIGHT");
-		gm.WrongObject = Helper("WrongObject", "WRONG");
-		gm.CorrectObject1 = Helper("CorrectObject1", "RIGHT");
-		gm.WrongObject1 = Helper("WrongObject1", "WRONG");
-		gm.CorrectObject2 = Helper("CorrectObject2", "RIGHT");
-		gm.WrongObject2 = Helper("WrongObject2", "WRONG");
-		gm.ScoreLabel = Helper("ScoreLabel", "");
-		gm.ScoreLabel1 = Helper("ScoreLabel1", "");
-		gm.ScoreLabel2 = Helper("ScoreLabel2", "");
-		gm.ComboLabel = Helper("ComboLabel", "");
+		foreach (FieldInfo helper in typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(TweenHelper)))
+			helper.SetValue(gm, Helper(helper.Name, helper.Name.StartsWith("Correct") ? "RIGHT" : helper.Name.StartsWith("Wrong") ? "WRONG" : ""));
 
 		gm.LivesTransforms = Enumerable.Range(0, 4).Select(i => Add<Transform>("Life" + i, play)).ToArray();
 		gm.LivesTransforms1 = Enumerable.Range(0, 4).Select(i => Add<Transform>("Life1_" + i, dual)).ToArray();

@@ -28,7 +28,7 @@ public class Session
 	public void Line(string line)
 	{
 		string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-		string rest = line.Trim().Length > words.FirstOrDefault()?.Length ? line.Trim().Substring(words[0].Length + 1) : "";
+		string rest = words.Length > 0 ? line.Trim().Substring(words[0].Length).Trim() : "";
 		if (words.Length == 0) {
 		} else if (words[0] == "type") {
 			GameObject field = GameObject.Find("EnterNameLabel");

@@ -31,7 +31,7 @@ public static class ChartBoostAndroid
 	}
 }
 
-public enum FacebookSessionDefaultAudience { None, OnlyMe, Friends, Everyone }
+public enum FacebookSessionDefaultAudience { Everyone }
 
 public static class FacebookAndroid
 {

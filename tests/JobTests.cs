@@ -16,7 +16,9 @@ public class JobTests : GameTest
 		Assert.Equal(1, GM.Sound_Correct.volume);
 		Assert.True(ChartBoostAndroid.hasCachedInterstitial(null));
 		Assert.Equal(1, PlayerPrefs.GetInt("InternetAvailable"));
-		Run(2.1f);
+		Run(0.4f);
+		Assert.True(GM.FaceButton.isEnabled);
+		Run(1.7f);
 		Assert.Equal("Play it too", PlayerPrefs.GetString("FacebookPostLinkName"));
 		Assert.Equal(1, PlayerPrefs.GetInt("RatingCounter"));
 	}
@@ -79,18 +81,22 @@ public class JobTests : GameTest
 		Assert.True(Up(GM.GamePlayGO));
 		Assert.Equal(GM.CurrentNumber, GM.ObjectControllers[GM.CurrentNumber].Objects.Count(t => t.gameObject.activeSelf));
 		float points = GM.PointsThisRound;
+		Assert.Equal(0, GM.CorrectObject.transform.localScale.x);
 		Send(GM.CurrentNumber % 2 == 1 ? "CheckOdd" : "CheckEven");
 		Run(0.3f);
+		Assert.Equal(1, GM.CorrectObject.transform.localScale.x);
 		Assert.Equal((int)points + " POINTS!", GM.ScoreLabel.UILabel.text);
 		Assert.Equal((int)points, GM.Points);
 		Assert.Equal(1, GM.ComboCounter);
 		Run(0.4f);
 		Answer(false);
 		Assert.Equal(2, GM.Lives);
+		Assert.True(GM.LivesTransforms[3].localScale.x == 0 && GM.LivesTransforms[2].localScale.x > 0);
 		Assert.Equal(0, GM.ComboCounter);
 		Assert.Equal(0, GM.ComboLevel);
 		Assert.Contains("(vibrate)", Output);
 		Answer(false);
+		Assert.Equal(0, GM.CorrectObject.transform.localScale.x);
 		Answer(false);
 		Run(1);
 		Assert.True(Up(GM.GameOverGO) && !Up(GM.GamePlayGO));
@@ -406,16 +412,21 @@ public class JobTests : GameTest
 		Transform[] stage = oc.CurrentStage == 1 ? oc.Stage1 : oc.CurrentStage == 2 ? oc.Stage2 : oc.Stage3;
 		Assert.Equal(stage[0].position, tile.position);
 		RandomSpritePicker picker = tile.gameObject.GetComponent<RandomSpritePicker>();
-		string prefix = tile.gameObject.GetComponent<UISpriteAnimation>().namePrefix;
-		Assert.Matches("^[1-5]_(yellow|blue|green|purple|red)$", prefix);
-		Assert.Same(picker.UIAtlas[prefix[0] - '0'], tile.gameObject.GetComponent<UISprite>().atlas);
-		int next = oc.CurrentStage % 3 + 1;
-		GM.MoveObjectsFreq = 2;
-		Send("MoveObjectsFrame");
-		GM.MoveObjectsFreq = 9999;
-		Run(2);
-		Assert.Equal(next, oc.CurrentStage);
-		Assert.Equal((next == 1 ? oc.Stage1 : next == 2 ? oc.Stage2 : oc.Stage3)[0].position, tile.position);
+		for (int i = 0; i < 50; i++) {
+			tile.SendMessage("RandomizeObject");
+			string prefix = tile.gameObject.GetComponent<UISpriteAnimation>().namePrefix;
+			Assert.Matches("^(1_yellow|[2-5]_(yellow|blue|green|purple|red))$", prefix);
+			Assert.Same(picker.UIAtlas[prefix[0] - '0'], tile.gameObject.GetComponent<UISprite>().atlas);
+		}
+		for (int i = 0; i < 3; i++) {
+			int next = oc.CurrentStage % 3 + 1;
+			GM.MoveObjectsFreq = 2;
+			Send("MoveObjectsFrame");
+			GM.MoveObjectsFreq = 9999;
+			Run(2);
+			Assert.Equal(next, oc.CurrentStage);
+			Assert.Equal((next == 1 ? oc.Stage1 : next == 2 ? oc.Stage2 : oc.Stage3)[0].position, tile.position);
+		}
 		oc.RemoveObjects();
 		Run(0.6f);
 		Assert.Equal(0, tile.localScale.x);
