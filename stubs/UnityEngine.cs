@@ -349,8 +349,7 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
-		public Vector3 euler;
-		public static Quaternion EulerAngles(float x, float y, float z) { return new Quaternion { euler = new Vector3(x, y, z) }; }
+		public static Quaternion EulerAngles(float x, float y, float z) { return new Quaternion(); }
 	}
 
 	public struct Color

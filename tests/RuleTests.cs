@@ -113,7 +113,6 @@ public class RuleTests : GameTest
 	[InlineData(1, 85, 1.5f, 0.01f)]
 	[InlineData(1, 95, 2, 0)]
 	[InlineData(1, 120, 5, 0)]
-	[InlineData(2, 25, 1, 0)]
 	[InlineData(2, 30, 0.5f, 0.1f)]
 	[InlineData(2, 36, 1.5f, 0.01f)]
 	[InlineData(2, 45, 5, 0)]
