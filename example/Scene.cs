@@ -67,26 +67,26 @@ public static class Scene
 		Hud(gm, dual, 2, "2");
 		RoundLabel round = Add<RoundLabel>("RoundLabel", play);
 		round.GameManager = gm;
-		round.UILabel = Label(round.name, round.transform, "");
+		round.UILabel = Label(round, "");
 		foreach (string wl in new[] { "win", "lose" })
 			for (int p = 1; p <= 2; p++) {
 				DualOutcomeLabels o = Add<DualOutcomeLabels>("Player" + p + wl, gm.DualGameOverGO[0].transform);
 				o.GameManager = gm;
 				o.Player = p;
 				o.WinOrLose = wl;
-				o.UILabel = Label(o.name, o.transform, "");
+				o.UILabel = Label(o, "");
 			}
 		for (int p = 1; p <= 2; p++) {
 			DualScoreLabels s = Add<DualScoreLabels>("DualScore" + p, gm.DualGameOverGO[0].transform);
 			s.GameManager = gm;
 			s.Player = p;
-			s.UILabel = Label(s.name, s.transform, "");
+			s.UILabel = Label(s, "");
 		}
 		foreach (string line in new[] { "UserName", "NormalPlayed", "NormalScore", "SprintPlayed", "SprintScore" }) {
 			FillProfile f = Add<FillProfile>("Profile" + line, gm.ProfileGO[0].transform);
 			f.GameManager = gm;
 			typeof(FillProfile).GetField(line).SetValue(f, true);
-			f.Label = Label(f.name, f.transform, "");
+			f.Label = Label(f, "");
 		}
 		Add<DualLockChecker>("DualLock", gm.DifficultyGO[0].transform);
 		gm.DuelBuyGO[0].AddComponent<DuelModeChecker>().GameManager = gm;
@@ -114,7 +114,13 @@ public static class Scene
 
 	static UILabel Label(string name, Transform parent, string text)
 	{
-		UILabel label = parent != null && parent.name == name ? parent.gameObject.AddComponent<UILabel>() : Add<UILabel>(name, parent);
+		return Label(Add<Transform>(name, parent), text);
+	}
+
+	/// <summary>A label on the object of the script that fills it.</summary>
+	static UILabel Label(Component owner, string text)
+	{
+		UILabel label = owner.gameObject.AddComponent<UILabel>();
 		label.text = text;
 		return label;
 	}
@@ -122,7 +128,7 @@ public static class Scene
 	static TweenHelper Helper(string name, string text)
 	{
 		TweenHelper helper = Add<TweenHelper>(name, null);
-		helper.UILabel = Label(name, helper.transform, text);
+		helper.UILabel = Label(helper, text);
 		return helper;
 	}
 
@@ -132,13 +138,13 @@ public static class Scene
 		AvailablePoints points = Add<AvailablePoints>("Points" + suffix, parent);
 		points.GameManager = gm;
 		points.Player = player;
-		points.UILabel = Label(points.name, points.transform, "");
+		points.UILabel = Label(points, "");
 		foreach (string x in new[] { "X2", "X3", "X4", "X6", "X10" }) {
 			ComboLabels combo = Add<ComboLabels>("Combo" + x + suffix, parent);
 			combo.GameManager = gm;
 			combo.Player = player;
 			typeof(ComboLabels).GetField(x).SetValue(combo, true);
-			combo.UILabel = Label(combo.name, combo.transform, x);
+			combo.UILabel = Label(combo, x);
 		}
 		Combometer meter = Add<Combometer>("Combometer" + suffix, parent);
 		meter.GameManager = gm;

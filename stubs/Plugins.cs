@@ -21,13 +21,13 @@ public static class ChartBoostAndroid
 
 	public static void onStart() { }
 
-	public static void cacheInterstitial(string location) { cached.Add(location ?? "Default"); }
+	public static void cacheInterstitial(string location) { cached.Add(location); }
 
-	public static bool hasCachedInterstitial(string location) { return cached.Contains(location ?? "Default"); }
+	public static bool hasCachedInterstitial(string location) { return cached.Contains(location); }
 
 	public static void showInterstitial(string location)
 	{
-		if (cached.Remove(location ?? "Default")) Debug.Log("Ad shown: " + (location ?? "Default"));
+		if (cached.Remove(location)) Debug.Log("Ad shown: " + location);
 	}
 }
 

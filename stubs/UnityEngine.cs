@@ -237,7 +237,7 @@ namespace UnityEngine
 			foreach (Timed t in invokes.Where(t => t.due <= Time.time).ToList())
 			{
 				invokes.Remove(t);
-				if (t.target != null) Call(t.target, t.target.GetType().GetMethod(t.method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), null);
+				if (t.target != null) Call(t.target, Method(t.target.GetType(), t.method), null);
 			}
 			foreach (Timed t in destroys.Where(t => t.due <= Time.time).ToList())
 			{
@@ -465,7 +465,6 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public byte[] bytes;
 	}
 
 	[AttributeUsage(AttributeTargets.Method)]
@@ -539,7 +538,7 @@ namespace UnityEngine
 				return;
 			}
 			text = File.ReadAllText(file);
-			texture = new Texture { bytes = File.ReadAllBytes(file) };
+			texture = new Texture();
 		}
 
 		public WWW(string url, WWWForm form) : this(url)

@@ -47,7 +47,9 @@ public abstract class GameTest : IDisposable
 
 	protected static bool Up(GameObject[] screen) { return screen[0].activeSelf; }
 
-	protected static string Text(string labelName) { return ((UILabel)GameObject.Find(labelName).GetComponent("UILabel")).text; }
+	protected static UILabel Label(string name) { return (UILabel)GameObject.Find(name).GetComponent("UILabel"); }
+
+	protected static string Text(string labelName) { return Label(labelName).text; }
 
 	protected void SignInGuest(string name)
 	{

@@ -386,8 +386,8 @@ public class JobTests : GameTest
 		Run(Session.FrameTime);
 		Assert.Equal(GM.PointsThisRound.ToString("0"), Text("Points"));
 		Assert.Equal("2", Text("RoundLabel"));
-		Assert.Equal(Color.green, Engine.FindAll<UILabel>().First(l => l.name == "ComboX2").color);
-		Assert.Equal(Color.grey, Engine.FindAll<UILabel>().First(l => l.name == "ComboX3").color);
+		Assert.Equal(Color.green, Label("ComboX2").color);
+		Assert.Equal(Color.grey, Label("ComboX3").color);
 		GM.Round = 0;
 		Run(Session.FrameTime);
 		Assert.Equal("1", Text("RoundLabel"));

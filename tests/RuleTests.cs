@@ -177,9 +177,9 @@ public class RuleTests : GameTest
 		GM.ComboLevel2 = 4;
 		Send("ShowGamePlay", "StartRound");
 		Run(1);
-		Assert.Equal(Color.green, Engine.FindAll<UILabel>().First(l => l.name == "ComboX31").color);
-		Assert.Equal(Color.grey, Engine.FindAll<UILabel>().First(l => l.name == "ComboX32").color);
-		Assert.Equal(Color.green, Engine.FindAll<UILabel>().First(l => l.name == "ComboX62").color);
+		Assert.Equal(Color.green, Label("ComboX31").color);
+		Assert.Equal(Color.grey, Label("ComboX32").color);
+		Assert.Equal(Color.green, Label("ComboX62").color);
 		Assert.Equal(GM.PointsThisRound2.ToString("0"), Text("Points2"));
 		Assert.Equal(0.8f, GM.ObjectControllers[GM.CurrentNumber].Objects[0].localScale.x, 3);
 		ResizeObjectPlaceholders holders = Engine.FindAll<ResizeObjectPlaceholders>().Single();
