@@ -91,6 +91,7 @@ public static class Scene
 		Add<DualLockChecker>("DualLock", gm.DifficultyGO[0].transform);
 		gm.DuelBuyGO[0].AddComponent<DuelModeChecker>().GameManager = gm;
 		Add<RestartLevel>("RestartButton", null);
+		Add<Analytics>("Analytics", null);
 
 		Tiles(gm);
 		return gm;

@@ -16,6 +16,7 @@ public class JobTests : GameTest
 		Assert.Equal(1, GM.Sound_Correct.volume);
 		Assert.True(ChartBoostAndroid.hasCachedInterstitial(null));
 		Assert.Equal(1, PlayerPrefs.GetInt("InternetAvailable"));
+		Assert.DoesNotContain("No Analytics Object", Output);
 		Run(0.4f);
 		Assert.True(GM.FaceButton.isEnabled);
 		Run(1.7f);
