@@ -14,7 +14,7 @@ public static class Scene
 		Engine.NewScene();
 		GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
 		gm.GM = gm;
-		foreach (FieldInfo screen in typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(GameObject[])))
+		foreach (FieldInfo screen in Fields<GameObject[]>())
 			screen.SetValue(gm, Panel(screen.Name));
 		// The tutorial's later pages are saved hidden in the scene; Start hides the other screens.
 		gm.Tutorial2GO[0].SetActive(false);
@@ -38,7 +38,7 @@ public static class Scene
 		gm.MusicFXPB = Add<UISlider>("MusicFXPB", gm.OptionsGO[0].transform);
 		gm.SoundFXPB2 = Add<UISlider>("SoundFXPB2", gm.GameOptionsGO[0].transform);
 		gm.MusicFXPB2 = Add<UISlider>("MusicFXPB2", gm.GameOptionsGO[0].transform);
-		foreach (FieldInfo sound in typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(AudioSource)))
+		foreach (FieldInfo sound in Fields<AudioSource>())
 			sound.SetValue(gm, Add<AudioSource>(sound.Name, null));
 		gm.ScoreRatingLabel = Label("ScoreRatingLabel", gm.GameOverGO[0].transform, "");
 		gm.TopListModeLabel = Label("TopListModeLabel", gm.TopListGO[0].transform, "");
@@ -49,7 +49,7 @@ public static class Scene
 		Label("EnterNameLabel", gm.EnterNameGO[0].transform, "You can type here");
 		Add<UITexture>("ProfilePicture", gm.ProfileGO[0].transform);
 
-		foreach (FieldInfo helper in typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(TweenHelper)))
+		foreach (FieldInfo helper in Fields<TweenHelper>())
 			helper.SetValue(gm, Helper(helper.Name, helper.Name.StartsWith("Correct") ? "RIGHT" : helper.Name.StartsWith("Wrong") ? "WRONG" : ""));
 
 		gm.LivesTransforms = Enumerable.Range(0, 4).Select(i => Add<Transform>("Life" + i, play)).ToArray();
@@ -95,6 +95,12 @@ public static class Scene
 
 		Tiles(gm);
 		return gm;
+	}
+
+	/// <summary>The GameManager's fields of one type: its screens, its sounds or its tween helpers.</summary>
+	public static FieldInfo[] Fields<T>()
+	{
+		return typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(T)).ToArray();
 	}
 
 	static GameObject[] Panel(string name)

@@ -54,7 +54,7 @@ public class Session
 
 	public void Print()
 	{
-		Console.WriteLine("Screens: " + string.Join(", ", typeof(GameManager).GetFields().Where(f => f.FieldType == typeof(GameObject[])).Select(f => (GameObject[])f.GetValue(GM)).Where(s => s[0].activeSelf).Select(s => s[0].name)));
+		Console.WriteLine("Screens: " + string.Join(", ", Scene.Fields<GameObject[]>().Select(f => (GameObject[])f.GetValue(GM)).Where(s => s[0].activeSelf).Select(s => s[0].name)));
 		foreach (UILabel label in Engine.FindAll<UILabel>().Where(l => l.gameObject.activeInHierarchy && l.transform.localScale.x > 0))
 			Console.WriteLine("  " + label.name + ": " + label.text.Replace("\n", " / ") + " " + label.color);
 		Console.WriteLine("Tiles showing: " + Engine.FindAll<RandomSpritePicker>().Count(t => t.gameObject.activeInHierarchy) + (GM.GameType == 3 ? "  Lives: " + GM.Lives1 + " and " + GM.Lives2 : "  Lives: " + GM.Lives));

@@ -37,7 +37,7 @@ namespace Holoville.HOTween
 
 	public class Tweener
 	{
-		internal class Property { public string name; public MemberInfo member; public Type type; public object start; public object end; }
+		internal class Property { public MemberInfo member; public object start; public object end; }
 
 		internal object target;
 		internal float duration, delay, elapsed;
@@ -69,7 +69,7 @@ namespace Holoville.HOTween
 				foreach (Property p in props) p.start = Get(p);
 				if (HOTween.overwrite)
 					foreach (Tweener other in HOTween.tweens.Where(t => t != this && t.started && !t.killed && t.target == target)) {
-						other.props.RemoveAll(o => props.Any(p => p.name == o.name));
+						other.props.RemoveAll(o => props.Any(p => p.member.Name == o.member.Name));
 						if (other.props.Count == 0) other.killed = true;
 					}
 			}
@@ -77,8 +77,8 @@ namespace Holoville.HOTween
 			float e = HOTween.Ease(ease, t);
 			foreach (Property p in props) {
 				if (t >= 1) Set(p, p.end);
-				else if (p.type == typeof(Vector3)) Set(p, (Vector3)p.start + ((Vector3)p.end - (Vector3)p.start) * e);
-				else if (p.type == typeof(int)) Set(p, (int)((int)p.start + ((int)p.end - (int)p.start) * e));
+				else if (p.end is Vector3) Set(p, (Vector3)p.start + ((Vector3)p.end - (Vector3)p.start) * e);
+				else if (p.end is int) Set(p, (int)((int)p.start + ((int)p.end - (int)p.start) * e));
 				else Set(p, (float)p.start + ((float)p.end - (float)p.start) * e);
 			}
 			if (t >= 1) killed = true;
@@ -91,11 +91,9 @@ namespace Holoville.HOTween
 		internal static bool overwrite;
 		static GameObject runner;
 
-		public static void Init() { Run(); }
-
 		public static void EnableOverwriteManager(bool enable) { overwrite = enable; }
 
-		static void Run()
+		public static void Init()
 		{
 			if (runner != null) return;
 			tweens.Clear();
@@ -105,12 +103,12 @@ namespace Holoville.HOTween
 
 		public static Tweener To(object target, float duration, TweenParms parms)
 		{
-			Run();
+			Init();
 			Tweener tween = new Tweener { target = target, duration = duration, delay = parms.delay, ease = parms.ease };
 			foreach (KeyValuePair<string, object> prop in parms.props) {
 				MemberInfo member = (MemberInfo)target.GetType().GetField(prop.Key) ?? target.GetType().GetProperty(prop.Key);
 				Type type = member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
-				tween.props.Add(new Tweener.Property { name = prop.Key, member = member, type = type, end = type == typeof(Vector3) ? prop.Value : Convert.ChangeType(prop.Value, type) });
+				tween.props.Add(new Tweener.Property { member = member, end = type == typeof(Vector3) ? prop.Value : Convert.ChangeType(prop.Value, type) });
 			}
 			tweens.Add(tween);
 			return tween;

@@ -37,28 +37,12 @@ public class UIButton : MonoBehaviour
 	public bool isEnabled = true;
 }
 
-/// <summary>Plays its factor from 0 to 1 (forward) or back over its duration, a frame at a time.</summary>
+/// <summary>Its group is read; playing it changes nothing that a script reads.</summary>
 public class UITweener : MonoBehaviour
 {
 	public int tweenGroup;
-	public float duration = 0.5f;
-	public float tweenFactor;
-	float direction = 1;
 
-	public void Reset()
-	{
-		tweenFactor = direction > 0 ? 0 : 1;
-	}
+	public void Reset() { }
 
-	public void Play(bool forward)
-	{
-		direction = forward ? 1 : -1;
-		enabled = true;
-	}
-
-	void Update()
-	{
-		tweenFactor = Mathf.Clamp01(tweenFactor + direction * Time.deltaTime / duration);
-		if (tweenFactor == (direction > 0 ? 1 : 0)) enabled = false;
-	}
+	public void Play(bool forward) { }
 }

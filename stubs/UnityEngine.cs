@@ -119,7 +119,7 @@ namespace UnityEngine
 			bool received = false;
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
 			{
-				MethodInfo m = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				MethodInfo m = Engine.Method(b.GetType(), methodName);
 				if (m == null) continue;
 				received = true;
 				object result = Engine.Call(b, m, m.GetParameters().Length == 0 ? null : new[] { value });
@@ -254,11 +254,11 @@ namespace UnityEngine
 
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
-		static MethodInfo Method(Type type, string name)
+		internal static MethodInfo Method(Type type, string name)
 		{
 			MethodInfo m;
 			if (!methods.TryGetValue(type.FullName + "." + name, out m))
-				methods[type.FullName + "." + name] = m = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+				methods[type.FullName + "." + name] = m = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			return m;
 		}
 
@@ -368,7 +368,6 @@ namespace UnityEngine
 	{
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static float Clamp01(float f) { return Math.Max(0, Math.Min(1, f)); }
 	}
 
 	public static class Random
@@ -388,9 +387,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; Debug.Log("(sound) " + name); }
-		public void Stop() { isPlaying = false; }
+		public void Play() { Debug.Log("(sound) " + name); }
+		public void Stop() { }
 	}
 
 	public class ParticleSystem : Component

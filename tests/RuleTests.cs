@@ -45,7 +45,7 @@ public class RuleTests : GameTest
 		Run(2);
 		Assert.Equal(1000000, GM.PointsThisRound);
 		Answer(true);
-		Assert.True(GM.Sound_Million_Points.isPlaying);
+		Assert.Contains("(sound) Sound_Million_Points", Output);
 		Assert.Equal(points + 1000000, GM.Points);
 	}
 
@@ -69,11 +69,10 @@ public class RuleTests : GameTest
 		Answer(true);
 		Assert.Equal("PERSONAL BEST!", GM.ComboLabel.UILabel.text);
 		Assert.Equal(Color.green, GM.ComboLabel.UILabel.color);
-		Assert.True(GM.Sound_PersonalBest.isPlaying && GM.PersonalBestShown);
+		Assert.True(Output.Contains("(sound) Sound_PersonalBest") && GM.PersonalBestShown);
 		Assert.True(GM.ComboLabel.transform.localScale.x > 0);
-		GM.Sound_PersonalBest.Stop();
 		Answer(true);
-		Assert.False(GM.Sound_PersonalBest.isPlaying);
+		Assert.Equal(2, Output.Split("(sound) Sound_PersonalBest").Length);
 	}
 
 	[Fact]
@@ -138,7 +137,7 @@ public class RuleTests : GameTest
 		S.Line("type");
 		Send("CheckName");
 		Run(1);
-		Assert.True(GM.Sound_Wrong.isPlaying);
+		Assert.Contains("(sound) Sound_Wrong", Output);
 		Assert.True(Up(GM.EnterNameGO) && !Up(GM.MainMenuGO));
 		Assert.False(PlayerPrefs.HasKey("GuestName"));
 	}
