@@ -43,9 +43,9 @@ public class DualOutcomeLabels : MonoBehaviour {
 				}
 			}
 		}
-		// These life checks run after the score checks and overwrite them. If both lives are above
-		// zero, the Lives2 block runs last and decides the label.
-		if (GameManager.Lives1 > 0) {
+		// Once a player has no lives left, the other one wins. While both have lives, these checks
+		// leave the label as it is.
+		if (GameManager.Lives1 > 0 && GameManager.Lives2 == 0) {
 			if (Player == 1) {
 				// A "win" label shows text only for the winner, and a "lose" label only for the
 				// loser. Any other WinOrLose value falls to the else branch here.
@@ -63,7 +63,7 @@ public class DualOutcomeLabels : MonoBehaviour {
 				}
 			}
 		}
-		if (GameManager.Lives2 > 0) {
+		if (GameManager.Lives2 > 0 && GameManager.Lives1 == 0) {
 			if (Player == 1) {
 				if (WinOrLose == "win") {
 					UILabel.text = "";

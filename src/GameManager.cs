@@ -698,6 +698,8 @@ public virtual IEnumerator KillGameOptions() {
   EvenButton.isEnabled = true;
   EvenButton1.isEnabled = true;
   EvenButton2.isEnabled = true;
+  OddButtonLeft.isEnabled = true;
+  EvenButtonLeft.isEnabled = true;
   PauseButtonsEnabler(true);
   TweenGameOptions(1);
   if (PointsThisRoundTweener != null) {
@@ -726,6 +728,8 @@ public virtual void ShowGameOptions() {
   EvenButton.isEnabled = false;
   EvenButton1.isEnabled = false;
   EvenButton2.isEnabled = false;
+  OddButtonLeft.isEnabled = false;
+  EvenButtonLeft.isEnabled = false;
   GameRunning = false;
   if (PointsThisRoundTweener != null) {
     PointsThisRoundTweener.Pause();
@@ -1787,6 +1791,7 @@ public virtual void StartRound() {
     pars.Ease(EaseType.EaseInCirc);
     pars.Delay(1);
     PointsThisRoundTweener1 = HOTween.To(GM, PointsTimePerRound[CurrentNumber], pars);
+    pars = new TweenParms();
     pars.Prop("PointsThisRound2", 0);
     pars.Ease(EaseType.EaseInCirc);
     pars.Delay(1);
@@ -1828,7 +1833,7 @@ public virtual void StartRound() {
     if (!(MoveObjectsFreq >= 1)) {
       MoveObjectsFreq = (float) 1;
     }
-    MoveObjectsCounter = Round / 100 * MoveObjectsFreq;
+    MoveObjectsCounter = Round / 100f * MoveObjectsFreq;
     if (!(MoveObjectsCounter >= 0.1f)) {
       MoveObjectsCounter = 0.1f;
     }
@@ -2255,7 +2260,9 @@ public virtual IEnumerator TopListRetriever(int Mode) {
     }
     ++tmpCount;
   }
-  lblPositions1.text = lblPositions1.text + ("\n" + split[20].ToString() + ".");
+  if (split.Length > 20) {
+    lblPositions1.text = lblPositions1.text + ("\n" + split[20].ToString() + ".");
+  }
   if (PlayerPrefs.GetInt("Facebooked") == 0) {
     lblName1.text = lblName1.text + ("\n" + FixString(PlayerPrefs.GetString("GuestName")));
     if (Mode == 1) {

@@ -184,7 +184,9 @@ public class JobTests : GameTest
 		Assert.Equal("YOU WIN!", Text("Player1win"));
 		Assert.Equal("YOU LOSE!", Text("Player2lose"));
 		Send("GameRestartFromDualGameOver");
-		Run(1);
+		Run(0.6f);
+		Assert.Equal("YOU WIN!", Text("Player1win"));
+		Run(0.4f);
 		Assert.Equal(new[] { 0, 0, 3, 3 }, new[] { GM.DualScore1, GM.DualScore2, GM.Lives1, GM.Lives2 });
 		Assert.True(Up(GM.CountDownGO));
 	}
@@ -198,11 +200,11 @@ public class JobTests : GameTest
 		float held = GM.PointsThisRound;
 		Run(1);
 		Assert.True(Up(GM.GameOptionsGO));
-		Assert.False(GM.GameRunning || GM.OddButton.isEnabled || GM.PauseButtons[0].isEnabled);
+		Assert.False(GM.GameRunning || GM.OddButton.isEnabled || GM.OddButtonLeft.isEnabled || GM.PauseButtons[0].isEnabled);
 		Assert.Equal(held, GM.PointsThisRound);
 		Send("ToggleGameOptions");
 		Run(1);
-		Assert.True(GM.GameRunning && GM.OddButton.isEnabled && !Up(GM.GameOptionsGO));
+		Assert.True(GM.GameRunning && GM.OddButton.isEnabled && GM.OddButtonLeft.isEnabled && !Up(GM.GameOptionsGO));
 		Assert.True(GM.PointsThisRound < held);
 		Send("ToggleGameOptions", "GameRestartFromGameOptions");
 		Run(1);
