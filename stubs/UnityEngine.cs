@@ -174,7 +174,6 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal int frame;
 		internal float resumeAt;
-		internal WWW www;
 	}
 
 	public class YieldInstruction { }
@@ -229,7 +228,7 @@ namespace UnityEngine
 				}
 			foreach (Coroutine c in coroutines.ToList())
 			{
-				if (c.frame == frameCount || Time.time < c.resumeAt || (c.www != null && !c.www.isDone)) continue;
+				if (c.frame == frameCount || Time.time < c.resumeAt) continue;
 				coroutines.Remove(c);
 				if (c.owner == null || !c.owner.gameObject.activeInHierarchy) continue;
 				Step(c);
@@ -281,7 +280,6 @@ namespace UnityEngine
 			}
 			c.frame = frameCount;
 			c.resumeAt = c.routine.Current is WaitForSeconds ? Time.time + ((WaitForSeconds)c.routine.Current).seconds : 0;
-			c.www = c.routine.Current as WWW;
 			coroutines.Add(c);
 		}
 
@@ -522,19 +520,13 @@ namespace UnityEngine
 	public class WWW : YieldInstruction
 	{
 		public string text = "";
-		public string error;
 		public Texture texture;
-		public bool isDone = true;
 
 		public WWW(string url)
 		{
 			string dir = Environment.GetEnvironmentVariable("UNITY_WWW_DIR");
 			string file = dir == null ? null : Path.Combine(dir, url.Split('?')[0].Split('/').Last());
-			if (file == null || !File.Exists(file))
-			{
-				error = "Could not resolve host: " + url;
-				return;
-			}
+			if (file == null || !File.Exists(file)) return;
 			text = File.ReadAllText(file);
 			texture = new Texture();
 		}
