@@ -16,16 +16,16 @@ public class Combometer : MonoBehaviour {
 			// The fill is the counter divided by the threshold of the next level. With level 2,
 			// counter 3 and ComboLevels[3]=6, it is 0.5. Index ComboLevel+1 needs the array to
 			// hold one more entry than the top level.
-			WantedValue = ((float)(GameManager.ComboCounter)*1f/((float)(GameManager.ComboLevels[GameManager.ComboLevel + 1])*1f));
+			WantedValue = (float)GameManager.ComboCounter / GameManager.ComboLevels[GameManager.ComboLevel + 1];
 		}
 		if (GameManager.GameType == 2) {
-			WantedValue = ((float)(GameManager.ComboCounter)*1f/((float)(GameManager.ComboLevelsSprint[GameManager.ComboLevel + 1])*1f));
+			WantedValue = (float)GameManager.ComboCounter / GameManager.ComboLevelsSprint[GameManager.ComboLevel + 1];
 		}
 		if ((GameManager.GameType == 3) && (Player == 1)) {
-			WantedValue = ((float)(GameManager.ComboCounter1)*1f/((float)(GameManager.ComboLevels[GameManager.ComboLevel1 + 1])*1f));
+			WantedValue = (float)GameManager.ComboCounter1 / GameManager.ComboLevels[GameManager.ComboLevel1 + 1];
 		}
 		if ((GameManager.GameType == 3) && (Player == 2)) {
-			WantedValue = ((float)(GameManager.ComboCounter2)*1f/((float)(GameManager.ComboLevels[GameManager.ComboLevel2 + 1])*1f));
+			WantedValue = (float)GameManager.ComboCounter2 / GameManager.ComboLevels[GameManager.ComboLevel2 + 1];
 		}
 		// The slider eases toward the target at one third of a unit per second, so a full sweep
 		// takes about 3 s. It can overshoot by up to one frame's step.

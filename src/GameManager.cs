@@ -292,18 +292,18 @@ public virtual void completionHandler(string error, object result) {
 
 public virtual void Update() {
   ButtonsHandler();
-  if (GameRunning == true) {
+  if (GameRunning) {
     GameTime += Time.deltaTime;
   }
-  if (GameRunning == true && !(GameTime <= 90) && GameType == 2) {
+  if (GameRunning && GameTime > 90 && GameType == 2) {
     Lives = 1;
     GameRunning = false;
     RemoveAllObjects();
     Sound_GameOver.Play();
     StartCoroutine_Auto(LoseLife());
   }
-  if (GameRunning == true && !(GameTime <= 90) && GameType == 3) {
-    if (!(Points1 <= Points2)) {
+  if (GameRunning && GameTime > 90 && GameType == 3) {
+    if (Points1 > Points2) {
       GameRunning = false;
       Sound_GameOver_Duel.Play();
       RemoveAllObjects();
@@ -320,11 +320,11 @@ public virtual void Update() {
       StartCoroutine_Auto(LoseLife());
     }
   }
-  if (GameRunning == true) {
+  if (GameRunning) {
     MoveObjectsCounter += Time.deltaTime;
-    if (!(MoveObjectsCounter <= MoveObjectsFreq)) {
+    if (MoveObjectsCounter > MoveObjectsFreq) {
       MoveObjectsFrame();
-      MoveObjectsCounter = (float) 0;
+      MoveObjectsCounter = 0;
     }
   }
 }
@@ -406,14 +406,14 @@ public virtual IEnumerator LoseLife() {
         if (PlayerPrefs.GetInt("Facebooked") == 0) {
           PlayerPrefs.SetInt("GuestNormalPlayed", PlayerPrefs.GetInt("GuestNormalPlayed") + 1);
           Analytics.gua.sendEventHit("Score", "Normal Score", GuestName, (int) Points);
-          if (!(PlayerPrefs.GetInt("GuestNormalScore") >= Points)) {
+          if (PlayerPrefs.GetInt("GuestNormalScore") < Points) {
             PlayerPrefs.SetInt("GuestNormalScore", (int) Points);
           }
         }
         else {
           PlayerPrefs.SetInt("FacebookNormalPlayed", PlayerPrefs.GetInt("FacebookNormalPlayed") + 1);
           Analytics.gua.sendEventHit("Score", "Normal Score", PlayerPrefs.GetString("FacebookName"), (int) Points);
-          if (!(PlayerPrefs.GetInt("FacebookNormalScore") >= Points)) {
+          if (PlayerPrefs.GetInt("FacebookNormalScore") < Points) {
             PlayerPrefs.SetInt("FacebookNormalScore", (int) Points);
           }
         }
@@ -422,14 +422,14 @@ public virtual IEnumerator LoseLife() {
         if (PlayerPrefs.GetInt("Facebooked") == 0) {
           PlayerPrefs.SetInt("GuestSprintPlayed", PlayerPrefs.GetInt("GuestSprintPlayed") + 1);
           Analytics.gua.sendEventHit("Score", "Sprint Score", GuestName, (int) Points);
-          if (!(PlayerPrefs.GetInt("GuestSprintScore") >= Points)) {
+          if (PlayerPrefs.GetInt("GuestSprintScore") < Points) {
             PlayerPrefs.SetInt("GuestSprintScore", (int) Points);
           }
         }
         else {
           PlayerPrefs.SetInt("FacebookSprintPlayed", PlayerPrefs.GetInt("FacebookSprintPlayed") + 1);
           Analytics.gua.sendEventHit("Score", "Sprint Score", PlayerPrefs.GetString("FacebookName"), (int) Points);
-          if (!(PlayerPrefs.GetInt("FacebookSprintScore") >= Points)) {
+          if (PlayerPrefs.GetInt("FacebookSprintScore") < Points) {
             PlayerPrefs.SetInt("FacebookSprintScore", (int) Points);
           }
         }
@@ -1308,7 +1308,7 @@ public virtual void ShowGameOver() {
 public virtual IEnumerator CorrectAnswer() {
   if (GameType == 1 || GameType == 2) {
     CorrectObject.Show();
-    if (!(PointsThisRound <= 0)) {
+    if (PointsThisRound > 0) {
       ++ComboCounter;
     }
     else {
@@ -1321,7 +1321,7 @@ public virtual IEnumerator CorrectAnswer() {
   if (GameType == 3) {
     if (AnswerPlayer == 1) {
       CorrectObject1.Show();
-      if (!(PointsThisRound1 <= 0)) {
+      if (PointsThisRound1 > 0) {
         ++ComboCounter1;
       }
       else {
@@ -1333,7 +1333,7 @@ public virtual IEnumerator CorrectAnswer() {
     }
     if (AnswerPlayer == 2) {
       CorrectObject2.Show();
-      if (!(PointsThisRound2 <= 0)) {
+      if (PointsThisRound2 > 0) {
         ++ComboCounter2;
       }
       else {
@@ -1421,18 +1421,18 @@ public virtual IEnumerator CorrectAnswer() {
   HOTween.To(GM, 0.3f, pars);
   ObjectControllers[CurrentNumber].RemoveObjects();
   yield return new WaitForSeconds(0.5f);
-  PointsThisRound = (float) 0;
-  PointsThisRound1 = (float) 0;
-  PointsThisRound2 = (float) 0;
+  PointsThisRound = 0;
+  PointsThisRound1 = 0;
+  PointsThisRound2 = 0;
   StartRound();
 }
 
 
 public virtual IEnumerator WrongAnswer() {
   Handheld.Vibrate();
-  PointsThisRound = (float) 0;
-  PointsThisRound1 = (float) 0;
-  PointsThisRound2 = (float) 0;
+  PointsThisRound = 0;
+  PointsThisRound1 = 0;
+  PointsThisRound2 = 0;
   StartCoroutine_Auto(LoseLife());
   if (GameType == 1 || GameType == 2) {
     if (Lives > 0) {
@@ -1503,7 +1503,7 @@ public virtual void CheckOdd() {
   }
   PlayerPrefs.SetInt("CanExplode", 0);
   Sound_BombExplode.Stop();
-  MoveObjectsCounter = (float) 0;
+  MoveObjectsCounter = 0;
   if (PointsThisRoundTweener != null) {
     PointsThisRoundTweener.Kill();
   }
@@ -1561,7 +1561,7 @@ public virtual void CheckEven() {
   }
   PlayerPrefs.SetInt("CanExplode", 0);
   Sound_BombExplode.Stop();
-  MoveObjectsCounter = (float) 0;
+  MoveObjectsCounter = 0;
   if (PointsThisRoundTweener != null) {
     PointsThisRoundTweener.Kill();
   }
@@ -1590,19 +1590,19 @@ public virtual void StartRound() {
       Bombed = false;
       Moving = false;
       if (Round > 0 && Round <= 8) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 4, 7.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(4f, 7.99f));
       }
       if (Round > 8 && Round <= 20) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 8, 11.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(8f, 11.99f));
       }
       if (Round > 20 && Round <= 30) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 12, 15.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(12f, 15.99f));
       }
       if (Round > 30 && Round <= 45) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 16, 19.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(16f, 19.99f));
       }
       if (Round > 45 && Round <= 60) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 20, 23.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(20f, 23.99f));
       }
       if (Round == 5 || Round == 6) {
         Moving = true;
@@ -1635,19 +1635,19 @@ public virtual void StartRound() {
         Bombed = true;
       }
       if (Round > 60 && Round <= 70) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 4, 7.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(4f, 7.99f));
       }
       if (Round > 70 && Round <= 80) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 8, 11.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(8f, 11.99f));
       }
       if (Round > 80 && Round <= 90) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 12, 15.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(12f, 15.99f));
       }
       if (Round > 90 && Round <= 100) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 16, 19.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(16f, 19.99f));
       }
       if (Round > 100) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 20, 23.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(20f, 23.99f));
       }
       if (CurrentNumber != previousNumber) {
         break;
@@ -1659,19 +1659,19 @@ public virtual void StartRound() {
       Bombed = false;
       Moving = false;
       if (Round > 0 && Round <= 4) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 4, 7.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(4f, 7.99f));
       }
       if (Round > 4 && Round <= 8) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 8, 11.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(8f, 11.99f));
       }
       if (Round > 8 && Round <= 11) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 12, 15.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(12f, 15.99f));
       }
       if (Round > 11 && Round <= 15) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 16, 19.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(16f, 19.99f));
       }
       if (Round > 15 && Round <= 25) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 20, 23.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(20f, 23.99f));
       }
       if (Round == 3 || Round == 4 || Round == 6 || Round == 10 || Round == 13) {
         Moving = true;
@@ -1686,13 +1686,13 @@ public virtual void StartRound() {
         Bombed = true;
       }
       if (Round > 25 && Round <= 34) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 12, 15.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(12f, 15.99f));
       }
       if (Round > 34 && Round <= 40) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 16, 19.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(16f, 19.99f));
       }
       if (Round > 40) {
-        CurrentNumber = (int) Mathf.Floor((float) UnityEngine.Random.Range((float) 20, 23.99f));
+        CurrentNumber = (int) Mathf.Floor(UnityEngine.Random.Range(20f, 23.99f));
       }
       if (CurrentNumber != previousNumber) {
         break;
@@ -1719,14 +1719,14 @@ public virtual void StartRound() {
   }
   if (Round >= 100) {
     if (GameType == 1 || GameType == 3) {
-      PointsThisRound = (float) 100000;
+      PointsThisRound = 100000;
     }
   }
   if (Round < 34 && GameType == 2) {
     PointsThisRound = PointsPerRoundSprint[Round];
   }
   if (Round >= 34 && GameType == 2) {
-    PointsThisRound = (float) 100000;
+    PointsThisRound = 100000;
   }
   if (GameType == 1 || GameType == 2) {
     if (ComboLevel == 1) {
@@ -1797,8 +1797,7 @@ public virtual void StartRound() {
     pars.Delay(1);
     PointsThisRoundTweener2 = HOTween.To(GM, PointsTimePerRound[CurrentNumber], pars);
   }
-  float comboPercent = default(float);
-  comboPercent = (float) ComboCounter * 1.0f / (ComboLevels[ComboLevel + 1] * 1.0f);
+  float comboPercent = (float) ComboCounter / ComboLevels[ComboLevel + 1];
   if (comboPercent == 1 && ComboLevel == 5) {
     ShouldPlayMillionPoints = true;
     PointsThisRound = 1000000;
@@ -1807,7 +1806,7 @@ public virtual void StartRound() {
       PointsThisRoundTweener.Pause();
     }
   }
-  comboPercent = (float) ComboCounter1 * 1.0f / (ComboLevels[ComboLevel1 + 1] * 1.0f);
+  comboPercent = (float) ComboCounter1 / ComboLevels[ComboLevel1 + 1];
   if (comboPercent == 1 && ComboLevel1 == 5) {
     PointsThisRound1 = 1000000;
     ShouldPlayMillionPoints = true;
@@ -1816,7 +1815,7 @@ public virtual void StartRound() {
     }
     ComboCounter1 = 0;
   }
-  comboPercent = (float) ComboCounter2 * 1.0f / (ComboLevels[ComboLevel2 + 1] * 1.0f);
+  comboPercent = (float) ComboCounter2 / ComboLevels[ComboLevel2 + 1];
   if (comboPercent == 1 && ComboLevel2 == 5) {
     PointsThisRound2 = 1000000;
     ShouldPlayMillionPoints = true;
@@ -1825,16 +1824,16 @@ public virtual void StartRound() {
     }
     ComboCounter2 = 0;
   }
-  MoveObjectsCounter = (float) 0;
-  MoveObjectsFreq = (float) 9999999;
+  MoveObjectsCounter = 0;
+  MoveObjectsFreq = 9999999;
   PlayerPrefs.SetInt("CanExplode", 1);
   if (Moving) {
-    MoveObjectsFreq = (float) 5 - (float) Round * 0.075f;
-    if (!(MoveObjectsFreq >= 1)) {
-      MoveObjectsFreq = (float) 1;
+    MoveObjectsFreq = 5 - Round * 0.075f;
+    if (MoveObjectsFreq < 1) {
+      MoveObjectsFreq = 1;
     }
     MoveObjectsCounter = Round / 100f * MoveObjectsFreq;
-    if (!(MoveObjectsCounter >= 0.1f)) {
+    if (MoveObjectsCounter < 0.1f) {
       MoveObjectsCounter = 0.1f;
     }
   }
@@ -1858,7 +1857,7 @@ public virtual void SprintDiffSelect() {
 
 public virtual void StartGameRunning() {
   GameStarted = false;
-  Sound_Background.volume = PlayerPrefs.GetFloat("MusicFX") / (float) 2;
+  Sound_Background.volume = PlayerPrefs.GetFloat("MusicFX") / 2;
   LivesTransforms[1].localScale = new Vector3(0.1616756f, 0.1616756f, 0.1616756f);
   LivesTransforms[2].localScale = new Vector3(0.1616756f, 0.1616756f, 0.1616756f);
   LivesTransforms[3].localScale = new Vector3(0.1616756f, 0.1616756f, 0.1616756f);
@@ -1877,11 +1876,11 @@ public virtual IEnumerator GameReset() {
   Lives = 3;
   Lives1 = 3;
   Lives2 = 3;
-  Points = (float) 0;
-  Points1 = (float) 0;
-  Points2 = (float) 0;
+  Points = 0;
+  Points1 = 0;
+  Points2 = 0;
   Round = 0;
-  GameTime = (float) 0;
+  GameTime = 0;
   ComboCounter = 0;
   ComboCounter1 = 0;
   ComboCounter2 = 0;
@@ -1890,9 +1889,9 @@ public virtual IEnumerator GameReset() {
   ComboLevel2 = 0;
   DualScore1 = 0;
   DualScore2 = 0;
-  PointsThisRound = (float) 0;
-  PointsThisRound1 = (float) 0;
-  PointsThisRound2 = (float) 0;
+  PointsThisRound = 0;
+  PointsThisRound1 = 0;
+  PointsThisRound2 = 0;
   LivesTransforms[1].localScale = new Vector3(0.1616756f, 0.1616756f, 0.1616756f);
   LivesTransforms[2].localScale = new Vector3(0.1616756f, 0.1616756f, 0.1616756f);
   LivesTransforms[3].localScale = new Vector3(0.1616756f, 0.1616756f, 0.1616756f);
@@ -1938,12 +1937,12 @@ public virtual IEnumerator GameRestartFromDualGameOver() {
   StartCoroutine_Auto(KillDualGameOver());
   yield return new WaitForSeconds(0.5f);
   StartGameRunning();
-  PointsThisRound = (float) 0;
-  PointsThisRound1 = (float) 0;
-  PointsThisRound2 = (float) 0;
+  PointsThisRound = 0;
+  PointsThisRound1 = 0;
+  PointsThisRound2 = 0;
   DualScore1 = 0;
   DualScore2 = 0;
-  GameTime = (float) 0;
+  GameTime = 0;
   ComboCounter1 = 0;
   ComboCounter2 = 0;
   Lives1 = 3;
@@ -1988,14 +1987,14 @@ public virtual void GameDualNextRound() {
   }
   Lives1 = 3;
   Lives2 = 3;
-  Points1 = (float) 0;
-  Points2 = (float) 0;
+  Points1 = 0;
+  Points2 = 0;
   Round = 0;
   ComboCounter1 = 0;
   ComboCounter2 = 0;
   ComboLevel1 = 0;
   ComboLevel2 = 0;
-  GameTime = (float) 0;
+  GameTime = 0;
   LivesTransforms1[1].localScale = new Vector3(0.1616756f, 0.1616756f, 0.1616756f);
   LivesTransforms1[2].localScale = new Vector3(0.1616756f, 0.1616756f, 0.1616756f);
   LivesTransforms1[3].localScale = new Vector3(0.1616756f, 0.1616756f, 0.1616756f);
@@ -2008,8 +2007,7 @@ public virtual void GameDualNextRound() {
 
 
 public virtual void ToggleGameOptions() {
-  bool abortRun = true;
-  if (GameRunning == abortRun) {
+  if (GameRunning) {
     ShowGameOptions();
     GameRunning = false;
   }
@@ -2026,11 +2024,11 @@ public virtual void MoveObjectsFrame() {
 
 
 public virtual IEnumerator TestInternetAvailability() {
-  float timeTaken = (float) 0;
+  float timeTaken = 0;
   float maxTime = 5f;
   while (true) {
     Ping testPing = new Ping("74.125.228.9");
-    timeTaken = (float) 0;
+    timeTaken = 0;
     while (!testPing.isDone) {
       timeTaken += Time.deltaTime;
       if (timeTaken <= maxTime) {
@@ -2041,7 +2039,7 @@ public virtual IEnumerator TestInternetAvailability() {
         break;
       }
     }
-    if (!(timeTaken >= maxTime)) {
+    if (timeTaken < maxTime) {
       PlayerPrefs.SetInt("InternetAvailable", 1);
     }
     yield return new WaitForSeconds(5);
@@ -2320,8 +2318,8 @@ public virtual string FixString(string inString) {
 public virtual void SoundUp() {
   float soundVol = PlayerPrefs.GetFloat("SoundFX");
   soundVol += 0.1f;
-  if (!(soundVol < (float) 1)) {
-    soundVol = (float) 1;
+  if (soundVol >= 1) {
+    soundVol = 1;
   }
   PlayerPrefs.SetFloat("SoundFX", soundVol);
   PlayerPrefs.Save();
@@ -2334,7 +2332,7 @@ public virtual void SoundUp() {
 public virtual void SoundDown() {
   float soundVol = PlayerPrefs.GetFloat("SoundFX");
   soundVol -= 0.1f;
-  if (!(soundVol > 0)) {
+  if (soundVol <= 0) {
     soundVol = 0;
   }
   PlayerPrefs.SetFloat("SoundFX", soundVol);
@@ -2348,8 +2346,8 @@ public virtual void SoundDown() {
 public virtual void MusicUp() {
   float musicVol = PlayerPrefs.GetFloat("MusicFX");
   musicVol += 0.1f;
-  if (!(musicVol < (float) 1)) {
-    musicVol = (float) 1;
+  if (musicVol >= 1) {
+    musicVol = 1;
   }
   PlayerPrefs.SetFloat("MusicFX", musicVol);
   PlayerPrefs.Save();
@@ -2362,7 +2360,7 @@ public virtual void MusicUp() {
 public virtual void MusicDown() {
   float musicVol = PlayerPrefs.GetFloat("MusicFX");
   musicVol -= 0.1f;
-  if (!(musicVol > 0)) {
+  if (musicVol <= 0) {
     musicVol = 0;
   }
   PlayerPrefs.SetFloat("MusicFX", musicVol);
@@ -2374,12 +2372,11 @@ public virtual void MusicDown() {
 
 
 public virtual void SetStartVolumes() {
-  bool abortRun = true;
   if (!PlayerPrefs.HasKey("SoundFX")) {
-    PlayerPrefs.SetFloat("SoundFX", (float) 1);
+    PlayerPrefs.SetFloat("SoundFX", 1);
   }
   if (!PlayerPrefs.HasKey("MusicFX")) {
-    PlayerPrefs.SetFloat("MusicFX", (float) 1);
+    PlayerPrefs.SetFloat("MusicFX", 1);
   }
   PlayerPrefs.Save();
   SoundFXPB.value = PlayerPrefs.GetFloat("SoundFX");
@@ -2388,8 +2385,8 @@ public virtual void SetStartVolumes() {
   MusicFXPB2.value = PlayerPrefs.GetFloat("MusicFX");
   Sound_Correct.volume = PlayerPrefs.GetFloat("SoundFX");
   Sound_Wrong.volume = PlayerPrefs.GetFloat("SoundFX");
-  if (GameRunning == abortRun) {
-    Sound_Background.volume = PlayerPrefs.GetFloat("MusicFX") / (float) 2;
+  if (GameRunning) {
+    Sound_Background.volume = PlayerPrefs.GetFloat("MusicFX") / 2;
   }
   else {
     Sound_Background.volume = PlayerPrefs.GetFloat("MusicFX");
