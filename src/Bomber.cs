@@ -37,9 +37,8 @@ public class Bomber : MonoBehaviour {
 	}
 
 	public virtual void Explode () {
-		Transform explosionInstance;
 		// A z of -0.1 places the explosion just in front of the bomb's plane.
-		explosionInstance = ((Transform)(Instantiate(Explosion, new Vector3(transform.position.x, transform.position.y, -0.1f), Quaternion.EulerAngles(0, 0, 0))));
+		Transform explosionInstance = (Transform)Instantiate(Explosion, new Vector3(transform.position.x, transform.position.y, -0.1f), Quaternion.EulerAngles(0, 0, 0));
 		explosionInstance.parent = transform.parent;
 		Fuse.emissionRate = 0;
 	}

@@ -22,9 +22,9 @@ public class FillProfile : MonoBehaviour {
 			// A "Facebooked" value of 0, which is also the default when the key is missing, reads
 			// the guest keys. Any other value reads the Facebook keys.
 			if (PlayerPrefs.GetInt("Facebooked") == 0) {
-				Label.text = PlayerPrefs.GetString("GuestName").ToString();
+				Label.text = PlayerPrefs.GetString("GuestName");
 			} else {
-				Label.text = PlayerPrefs.GetString("FacebookName").ToString();
+				Label.text = PlayerPrefs.GetString("FacebookName");
 			}
 			// The name is passed through FixString before display. The stat lines below are not.
 			Label.text = GameManager.FixString(Label.text);

@@ -1362,7 +1362,7 @@ public virtual IEnumerator CorrectAnswer() {
     ScoreLabel2.UILabel.text = Mathf.FloorToInt(PointsThisRound2).ToString() + " POINTS!";
     ScoreLabel2.ShowScore();
   }
-  int tmpNewPoints = default(int);
+  int tmpNewPoints = 0;
   if (GameType == 1 || GameType == 2) {
     tmpNewPoints = (int) (Points + Mathf.FloorToInt(PointsThisRound));
   }
@@ -2099,7 +2099,7 @@ public virtual IEnumerator SaveGuestUser() {
   WWWForm form = new WWWForm();
   form.AddField("id", GuestID);
   form.AddField("name", GuestName);
-  form.AddField("model", SystemInfo.deviceModel.ToString());
+  form.AddField("model", SystemInfo.deviceModel);
   form.AddField("resolution", Screen.width.ToString() + "x" + Screen.height.ToString());
   string uri = "http://scores.example/pick_one/saveuser.php";
   WWW www = new WWW(uri, form);
@@ -2111,7 +2111,7 @@ public virtual IEnumerator SaveFacebookUser() {
   WWWForm form = new WWWForm();
   form.AddField("id", PlayerPrefs.GetString("FacebookID"));
   form.AddField("name", PlayerPrefs.GetString("FacebookName"));
-  form.AddField("model", SystemInfo.deviceModel.ToString());
+  form.AddField("model", SystemInfo.deviceModel);
   form.AddField("resolution", Screen.width.ToString() + "x" + Screen.height.ToString());
   string uri = "http://scores.example/pick_one/saveuser.php";
   WWW www = new WWW(uri, form);
@@ -2143,7 +2143,6 @@ public virtual IEnumerator SaveScore() {
 
 
 public virtual IEnumerator UpdatePlayer() {
-  string url = null;
   WWWForm form = new WWWForm();
   if (PlayerPrefs.GetInt("Facebooked") == 0) {
     form.AddField("id", GuestID);
@@ -2161,9 +2160,9 @@ public virtual IEnumerator UpdatePlayer() {
     form.AddField("normalplayed", PlayerPrefs.GetInt("FacebookNormalPlayed"));
     form.AddField("sprintplayed", PlayerPrefs.GetInt("FacebookSprintPlayed"));
   }
-  form.AddField("model", SystemInfo.deviceModel.ToString());
+  form.AddField("model", SystemInfo.deviceModel);
   form.AddField("resolution", Screen.width.ToString() + "x" + Screen.height.ToString());
-  url = "http://scores.example/pick_one/updateuser.php";
+  string url = "http://scores.example/pick_one/updateuser.php";
   WWW www = new WWW(url, form);
   yield return www;
 }
@@ -2227,8 +2226,7 @@ public virtual IEnumerator TopListRetriever(int Mode) {
   WWW www = new WWW(url);
   yield return www;
   MonoBehaviour.print(www.text);
-  string ScoreRaw = www.text;
-  string[] split = ScoreRaw.Split(new char[]{"\n"[0]});
+  string[] split = www.text.Split(new char[]{'\n'});
   int tmpCount = 0;
   UILabel lblPositions1 = GameObject.Find("lblpositions1").GetComponent("UILabel") as UILabel;
   Transform lblPositions1Transform = GameObject.Find("lblpositions1").transform;
@@ -2259,7 +2257,7 @@ public virtual IEnumerator TopListRetriever(int Mode) {
     ++tmpCount;
   }
   if (split.Length > 20) {
-    lblPositions1.text = lblPositions1.text + ("\n" + split[20].ToString() + ".");
+    lblPositions1.text = lblPositions1.text + ("\n" + split[20] + ".");
   }
   if (PlayerPrefs.GetInt("Facebooked") == 0) {
     lblName1.text = lblName1.text + ("\n" + FixString(PlayerPrefs.GetString("GuestName")));
@@ -2428,8 +2426,7 @@ public virtual IEnumerator UserRetrieve() {
   }
   WWW www = new WWW(url);
   yield return www;
-  string[] split = null;
-  split = www.text.Split(new char[]{"\n"[0]});
+  string[] split = www.text.Split(new char[]{'\n'});
   if (PlayerPrefs.GetInt("Facebooked") == 1) {
     try {
       if (int.Parse(split[0]) > PlayerPrefs.GetInt("FacebookNormalPlayed")) {
@@ -2496,7 +2493,6 @@ public virtual void TutorialDoNotShow() {
 
 
 public virtual IEnumerator GAStart() {
-  string url = null;
   WWWForm form = new WWWForm();
   if (PlayerPrefs.GetInt("Facebooked") == 0) {
     form.AddField("user", PlayerPrefs.GetString("GuestName"));
@@ -2504,9 +2500,9 @@ public virtual IEnumerator GAStart() {
   else {
     form.AddField("user", PlayerPrefs.GetString("FacebookName"));
   }
-  form.AddField("platform", SystemInfo.deviceModel.ToString());
+  form.AddField("platform", SystemInfo.deviceModel);
   form.AddField("resolution", Screen.width.ToString() + "x" + Screen.height.ToString());
-  url = "http://scores.example/pick_one/google_analytics/ga.php";
+  string url = "http://scores.example/pick_one/google_analytics/ga.php";
   WWW www = new WWW(url, form);
   yield return www;
   MonoBehaviour.print(www.text);
@@ -2514,12 +2510,11 @@ public virtual IEnumerator GAStart() {
 
 
 public virtual IEnumerator GAEvent(string category, string action, string value) {
-  string url = null;
   WWWForm form = new WWWForm();
   form.AddField("category", category);
   form.AddField("action", action);
   form.AddField("value", value);
-  url = "http://scores.example/pick_one/google_analytics/event.php";
+  string url = "http://scores.example/pick_one/google_analytics/event.php";
   WWW www = new WWW(url, form);
   MonoBehaviour.print(url);
   yield return www;
@@ -2603,12 +2598,10 @@ public virtual void PauseButtonsEnabler(bool state) {
 
 
 public virtual IEnumerator RetrieveFacebookPostData() {
-  string url = null;
-  url = "http://scores.example/pick_one/facebook_post.txt";
+  string url = "http://scores.example/pick_one/facebook_post.txt";
   WWW www = new WWW(url);
   yield return www;
-  string[] split = null;
-  split = www.text.Split(new char[]{"\n"[0]});
+  string[] split = www.text.Split(new char[]{'\n'});
   if (split.Length > 5) {
     PlayerPrefs.SetString("FacebookPostMessage", split[0]);
     PlayerPrefs.SetString("FacebookPostLink", split[1]);
@@ -2622,11 +2615,10 @@ public virtual IEnumerator RetrieveFacebookPostData() {
 
 public virtual IEnumerator GetScoreRating() {
   ScoreRatingLabel.text = "n/a";
-  string url = null;
   WWWForm form = new WWWForm();
   form.AddField("score", (int) Points);
   form.AddField("type", GameType);
-  url = "http://scores.example/pick_one/score_rating.php";
+  string url = "http://scores.example/pick_one/score_rating.php";
   WWW www = new WWW(url, form);
   yield return www;
   MonoBehaviour.print(www.text);

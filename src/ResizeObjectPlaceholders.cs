@@ -25,7 +25,7 @@ public class ResizeObjectPlaceholders : MonoBehaviour
 			transform.localPosition = LocPos;
 			transform.localScale = LocScl;
 			
-			for (int i = 0, EC = Objects.Length; i < EC; i += 1) { 
+			for (int i = 0; i < Objects.Length; i += 1) { 
 					// Spins each placeholder 50 degrees per second about its local z axis,
 					// whatever the frame rate.
 					Objects[i].Rotate ( new Vector3 (0, 0, Time.deltaTime * 50));

@@ -12,8 +12,7 @@ public class RoundLabel : MonoBehaviour
 
 	void Update ()
 	{
-		int DisplayRound = default(int);
-		DisplayRound = GameManager.Round;
+		int DisplayRound = GameManager.Round;
 		// Round 0 is shown as 1, so the label never reads zero.
 		if (GameManager.Round == 0) DisplayRound = 1;
 		UILabel.text = DisplayRound.ToString();
