@@ -2052,8 +2052,8 @@ public virtual string GetUniqueID() {
   string result = null;
   System.Random randomNumber = new System.Random();
   DateTime epoch = new DateTime(1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);
-  string macAddress = (DateTime.UtcNow - epoch).TotalSeconds.ToString();
-  result = macAddress + "-" + Convert.ToInt32(Time.time * 1000000).ToString() + "-" + randomNumber.Next(1000000000).ToString();
+  string secondsSinceEpoch = (DateTime.UtcNow - epoch).TotalSeconds.ToString();
+  result = secondsSinceEpoch + "-" + Convert.ToInt32(Time.time * 1000000).ToString() + "-" + randomNumber.Next(1000000000).ToString();
   if (PlayerPrefs.HasKey(key)) {
     result = PlayerPrefs.GetString(key);
   }

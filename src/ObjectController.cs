@@ -30,8 +30,8 @@ public class ObjectController : MonoBehaviour
 	/// spawning only fills slot 0 or 1.
 	/// </summary>
 	public Transform[] newBomb; //temporary object only possible 3 max on screen due to the # of bombs
-	private float Delayer;
-	private float Lengther;
+	private float MoveDelay;
+	private float MoveLength;
 
 	//main object container
 	public Transform[] Objects; // 4 Tween-enabled objects
@@ -50,7 +50,7 @@ public class ObjectController : MonoBehaviour
 
 	void Start()
 	{
-		//Enable Holotween and let it manage the overwriting of objects. 
+		//Enable HOTween and let it manage the overwriting of objects. 
 		HOTween.Init();
 		// With overwriting on, a new tween on a property replaces a running tween on that property
 		// of the same tile, so a move or shrink can start before the last one ends.
@@ -79,7 +79,7 @@ public class ObjectController : MonoBehaviour
 		}
 
 		for (i = 0; i < ThisNumber; i += 1) { //main object loop
-			//remove collation before creation
+			//remove collision before creation
 			Objects[i].rigidbody.isKinematic = true; 
 			Objects[i].collider.enabled = false;
 
@@ -89,12 +89,12 @@ public class ObjectController : MonoBehaviour
 			if(CurrentStage == 2) Objects[i].position = Stage2[i].position;
 			if(CurrentStage == 3) Objects[i].position = Stage3[i].position;
 			
-			Objects[i].localScale = new Vector3(0,0,0); //origin scale to enable Holotween to animate
+			Objects[i].localScale = new Vector3(0,0,0); //origin scale to enable HOTween to animate
 			
 			Objects[i].SendMessage("RandomizeObject"); //Send message to all objects
 
 			//Chaos restart avoidance on game restart
-			//Reset velocity and activate collation, Finally reset velocity again, because a tile could come with
+			//Reset velocity and activate collision, Finally reset velocity again, because a tile could come with
 			//movement from the previous round which would end up in that tile ricocheting around the game area.
 			if (GameManager.Bombed || GameManager.Round >= GameManager.ChaosStartRound) {
 				// Physics only comes back in bombed or chaos rounds; otherwise tiles stay
@@ -138,7 +138,7 @@ public class ObjectController : MonoBehaviour
 	/// </summary>
 	public virtual void RemoveObjects()
 	{
-		//we scale all objects back to zero using HoloTween
+		//we scale all objects back to zero using HOTween
 		for (i = 0; i < ThisNumber; i += 1) { 
 			
 			parms = new TweenParms().Prop("localScale", new Vector3(0,0,0)).Ease( EaseType.EaseInBounce);
@@ -192,11 +192,11 @@ public class ObjectController : MonoBehaviour
 				// left, so while that remainder exceeds 0.3 each tile arrives within one
 				// MoveObjectsFreq; e.g. frequency 2 and delay 0.8 give a length between 0.3 and
 				// 1.2.
-				Delayer = Random.Range(0, GameManager.MoveObjectsFreq / 2);
-				Lengther = Random.Range(0.3f, GameManager.MoveObjectsFreq - Delayer);
+				MoveDelay = Random.Range(0, GameManager.MoveObjectsFreq / 2);
+				MoveLength = Random.Range(0.3f, GameManager.MoveObjectsFreq - MoveDelay);
 				
-				parms = new TweenParms().Prop("position", Stage2[i].position).Ease( EaseType.EaseInOutSine ).Delay( Delayer );
-				HOTween.To(Objects[i], Lengther, parms );
+				parms = new TweenParms().Prop("position", Stage2[i].position).Ease( EaseType.EaseInOutSine ).Delay( MoveDelay );
+				HOTween.To(Objects[i], MoveLength, parms );
 				
 			}
 			CurrentStage = 2;
@@ -206,11 +206,11 @@ public class ObjectController : MonoBehaviour
 		if (CurrentStage == 2) {
 			
 			for (i = 0; i < ThisNumber; i += 1) { 
-				Delayer = Random.Range(0, GameManager.MoveObjectsFreq / 2);
-				Lengther = Random.Range(0.3f, GameManager.MoveObjectsFreq - Delayer);
+				MoveDelay = Random.Range(0, GameManager.MoveObjectsFreq / 2);
+				MoveLength = Random.Range(0.3f, GameManager.MoveObjectsFreq - MoveDelay);
 				
-				parms = new TweenParms().Prop("position", Stage3[i].position).Ease( EaseType.EaseInOutSine ).Delay( Delayer );
-				HOTween.To(Objects[i], Lengther, parms );
+				parms = new TweenParms().Prop("position", Stage3[i].position).Ease( EaseType.EaseInOutSine ).Delay( MoveDelay );
+				HOTween.To(Objects[i], MoveLength, parms );
 				
 			}
 			CurrentStage = 3;
@@ -221,11 +221,11 @@ public class ObjectController : MonoBehaviour
 		if (CurrentStage == 3) {
 			
 			for (i = 0; i < ThisNumber; i += 1) { 
-				Delayer = Random.Range(0, GameManager.MoveObjectsFreq / 2);
-				Lengther = Random.Range(0.3f, GameManager.MoveObjectsFreq - Delayer);
+				MoveDelay = Random.Range(0, GameManager.MoveObjectsFreq / 2);
+				MoveLength = Random.Range(0.3f, GameManager.MoveObjectsFreq - MoveDelay);
 				
-				parms = new TweenParms().Prop("position", Stage1[i].position).Ease( EaseType.EaseInOutSine ).Delay( Delayer );
-				HOTween.To(Objects[i], Lengther, parms );
+				parms = new TweenParms().Prop("position", Stage1[i].position).Ease( EaseType.EaseInOutSine ).Delay( MoveDelay );
+				HOTween.To(Objects[i], MoveLength, parms );
 				
 			}
 			CurrentStage = 1;

@@ -31,9 +31,9 @@ public class RandomSpritePicker : MonoBehaviour
 		
 		Prefix = "";
 		
-		UISprite MCSprite = gameObject.GetComponent("UISprite") as UISprite;	
+		UISprite TileSprite = gameObject.GetComponent("UISprite") as UISprite;	
 		Prefix += Randomer;		
-		MCSprite.atlas = UIAtlas[Randomer]; // initial design standard is yellow hexagons (UIAtlas[1] is yellow hexagon)
+		TileSprite.atlas = UIAtlas[Randomer]; // initial design standard is yellow hexagons (UIAtlas[1] is yellow hexagon)
 		
 		if (Randomer==1) Prefix += "_yellow"; // only do this when the first rand is yellow (1)
 		
