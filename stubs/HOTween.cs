@@ -78,7 +78,6 @@ namespace Holoville.HOTween
 			foreach (Property p in props) {
 				if (t >= 1) Set(p, p.end);
 				else if (p.end is Vector3) Set(p, (Vector3)p.start + ((Vector3)p.end - (Vector3)p.start) * e);
-				else if (p.end is int) Set(p, (int)((int)p.start + ((int)p.end - (int)p.start) * e));
 				else Set(p, (float)p.start + ((float)p.end - (float)p.start) * e);
 			}
 			if (t >= 1) killed = true;

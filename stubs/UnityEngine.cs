@@ -373,7 +373,7 @@ namespace UnityEngine
 		static string seed = Environment.GetEnvironmentVariable("UNITY_RANDOM_SEED");
 		static System.Random random = seed == null ? new System.Random() : new System.Random(int.Parse(seed));
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
-		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
+		public static int Range(int min, int max) { return random.Next(min, max); }
 	}
 
 	public static class Debug
